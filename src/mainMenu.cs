@@ -204,8 +204,8 @@ public class mainMenu : MonoBehaviour {
 		}else if (BtnName == "play") {
 			LevelSelectionPanel.SetActive (true);
 			carPanel.SetActive (false);
-			// Decrements camPosInt in place, so car stops 2..6 map to CurrentCar 1..5.
-			CurrentCar = camPosInt-=1;
+			// Car stops 2..6 map to CurrentCar 1..5.
+			CurrentCar = camPosInt-1;
 		}
 		 
 	}

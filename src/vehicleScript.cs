@@ -19,11 +19,11 @@ public class vehicleScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The 0.5 s delay lets the car settle in the goal before the win screen. The flag blocks later
-	/// obstacle hits from failing the level.
+	/// The 0.5 s delay lets the car settle in the goal before the win screen. The flag, set by the goal
+	/// or a hit, lets only the first of them end the level.
 	/// </summary>
 	void OnTriggerEnter(Collider obj){
-		if (obj.tag == "Finish") {
+		if (obj.tag == "Finish" && isMissionComplete == false) {
 			isMissionComplete = true;
 			Invoke ("missionComplete", 0.5f);
 			
@@ -35,6 +35,7 @@ public class vehicleScript : MonoBehaviour {
 	void OnCollisionEnter(Collision obj){
 		// red posts
 		if (obj.transform.parent != null && obj.transform.parent.tag == "obstacles" && isMissionComplete == false) {
+			isMissionComplete = true;
 			// Takes the renderer's original material so the blink can switch back to it.
 			Material mat = obj.gameObject.GetComponent<Renderer>().material; 
 			// Freezes the car at once; failure is reported 2 s later so the blink can be seen.
@@ -54,6 +55,7 @@ public class vehicleScript : MonoBehaviour {
 
 		// new obstacle1 window front
 		else if (obj.transform.tag == "obstacles2" && isMissionComplete == false) {
+			isMissionComplete = true;
 			Material mat = obj.gameObject.GetComponent<Renderer>().material; 
 			GetComponent<Rigidbody>().isKinematic = true;
 			StartCoroutine (matrialChanger (obj.gameObject, mat));

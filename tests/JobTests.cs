@@ -132,6 +132,8 @@ public class JobTests {
 		Assert.Contains ("open [fail]", Host.Do ("wait 2"));
 		Assert.Equal (ads + 1, Ads);
 		Assert.Contains ("bird red, window window, birds stopped", Run (0, "start", "play", "level 1", "bird"));
+		Assert.Contains ("open [fail]", Run (0, "start", "play", "level 1", "post", "window", "finish", "wait 3"));
+		Assert.Equal (1, mainMenu.Adsi);
 	}
 
 	[Fact]

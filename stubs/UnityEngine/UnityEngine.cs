@@ -168,9 +168,7 @@ namespace UnityEngine {
 
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t) {
 			t = Math.Clamp (t, 0f, 1f);
-			Quaternion q = new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-			float length = MathF.Sqrt (q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-			return new Quaternion (q.x / length, q.y / length, q.z / length, q.w / length);
+			return new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
 		}
 	}
 
