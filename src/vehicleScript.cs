@@ -6,7 +6,7 @@ public class vehicleScript : MonoBehaviour {
 	Renderer tempRenderer;
 	public Material obstacleCollideMaterial ;
 
-	bool isMissionComplete = false;
+	bool isMissionOver = false;
 
 	// Use this for initialization
 	void Start () {
@@ -23,8 +23,8 @@ public class vehicleScript : MonoBehaviour {
 	/// or a hit, lets only the first of them end the level.
 	/// </summary>
 	void OnTriggerEnter(Collider obj){
-		if (obj.tag == "Finish" && isMissionComplete == false) {
-			isMissionComplete = true;
+		if (obj.tag == "Finish" && isMissionOver == false) {
+			isMissionOver = true;
 			Invoke ("missionComplete", 0.5f);
 			
 		}
@@ -34,8 +34,8 @@ public class vehicleScript : MonoBehaviour {
 	// collistions
 	void OnCollisionEnter(Collision obj){
 		// red posts
-		if (obj.transform.parent != null && obj.transform.parent.tag == "obstacles" && isMissionComplete == false) {
-			isMissionComplete = true;
+		if (obj.transform.parent != null && obj.transform.parent.tag == "obstacles" && isMissionOver == false) {
+			isMissionOver = true;
 			// Takes the renderer's original material so the blink can switch back to it.
 			Material mat = obj.gameObject.GetComponent<Renderer>().material; 
 			// Freezes the car at once; failure is reported 2 s later so the blink can be seen.
@@ -54,8 +54,8 @@ public class vehicleScript : MonoBehaviour {
 		}
 
 		// new obstacle1 window front
-		else if (obj.transform.tag == "obstacles2" && isMissionComplete == false) {
-			isMissionComplete = true;
+		else if (obj.transform.tag == "obstacles2" && isMissionOver == false) {
+			isMissionOver = true;
 			Material mat = obj.gameObject.GetComponent<Renderer>().material; 
 			GetComponent<Rigidbody>().isKinematic = true;
 			StartCoroutine (matrialChanger (obj.gameObject, mat));
