@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // One class, so the tests share the engine's static state one at a time.
-public class JobTests {
+public class GameTests {
 
 	static string Run (int levels, params string[] lines) {
 		PlayerPrefs.SetInt ("levels", levels);
