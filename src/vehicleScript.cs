@@ -3,7 +3,6 @@ using System.Collections;
 
 public class vehicleScript : MonoBehaviour {
 
-	Renderer tempRenderer;
 	public Material obstacleCollideMaterial ;
 
 	bool isMissionOver = false;
